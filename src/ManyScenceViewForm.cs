@@ -125,6 +125,9 @@ namespace BIMS_SceneControls
                 // throws KeyNotFoundException.
                 BIMS_SCENE.Interface.IScene _scene = Manager_Scenes.Scene_Dic[ctl_id_Dic[_ctl].sceneID];
                 _scene.ViewsDic[ctl_id_Dic[_ctl].viewID].DeregisterSVControler(ctl_id_Dic[_ctl].svCtlID);
+                // The control may have moved to another view by itself (PageDown/PageUp), so it
+                // is stopped too.
+                _ctl.StopViewControl();
                 ctl_id_Dic.Remove(_ctl);
             }
         }

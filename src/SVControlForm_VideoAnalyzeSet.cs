@@ -701,21 +701,17 @@ namespace BIMS_SceneControls
 
                 if (mTempRuleList.Count > 0)
                 {
-                    int ruleId = 0;
-                    // The index counter assumes each rule's position in the list equals
-                    // m_currentRuleID, so a rule whose employee matches only passes when it sits
-                    // at the slot being edited.
+                    // A rule whose employee matches only passes when it is the rule being edited.
                     foreach (GSTR_VACoreRuleItemsPlaced item in mTempRuleList)
                     {
                         if (item.EmployeeId == itemsPlaced.EmployeeId)
                         {
-                            if (m_currentRuleID != ruleId)
+                            if (m_currentRuleID != item.RuleID)
                             {
                                 MessageBox.Show("完成规则失败[提示：规则中设置了重复的员工]", "错误提示");
                                 return false;
                             }
                         }
-                        ruleId += 1;
                     }
                 }
                 #endregion
@@ -729,9 +725,8 @@ namespace BIMS_SceneControls
 
             //3.修改缓存规则参数
             RuntimeHelper.GGraphTransToVARule(newRule, m_CTL_RuleGraphsDraw.ActiveGGraph);
-            // The rule at index m_currentRuleID is overwritten in place, which keeps list order;
-            // it relies on that ID being a valid list index, and an out-of-range ID throws.
-            mTempRuleList[m_currentRuleID].Copy(newRule);//对于修改的规则其顺序不变
+            // The rule with ID m_currentRuleID is overwritten in place, which keeps list order.
+            mTempRuleList.Find(r => r.RuleID == m_currentRuleID).Copy(newRule);//对于修改的规则其顺序不变
 
             return true;
         }
@@ -745,7 +740,7 @@ namespace BIMS_SceneControls
             lock (mLockObject)
             {
 
-                if (eWorkStatus.bFree != m_workStatus)
+                if (eWorkStatus.bFree == m_workStatus)
                 {
                     MessageBox.Show("无效操作（当前状态不予许开始新的绘图）", "错误提示");
                     return;
@@ -788,7 +783,7 @@ namespace BIMS_SceneControls
             lock (mLockObject)
             {
                 //工作状态判断
-                if (eWorkStatus.bFree != m_workStatus)
+                if (eWorkStatus.bFree == m_workStatus)
                 {
                     MessageBox.Show("无效操作（当前状态不予许开始新的绘图）", "错误提示");
                     return;
@@ -829,7 +824,7 @@ namespace BIMS_SceneControls
             lock (mLockObject)
             {
                 //工作状态判断
-                if (eWorkStatus.bFree != m_workStatus)
+                if (eWorkStatus.bFree == m_workStatus)
                 {
                     MessageBox.Show("无效操作（当前状态不允许设置绘图类型）", "错误提示");
                     return;
@@ -1133,9 +1128,8 @@ namespace BIMS_SceneControls
                 if (m_CTL_RuleGraphsDraw.SetActiveGGraph(tempGraphID))
                 {
                     showRuleParamControl(ruleTemp, true);
-                    // The graph ID, not the list ID, is stored as the current rule ID, and
-                    // completeModifyRule uses it as the list index. The two must line up for the
-                    // edit to hit the right rule.
+                    // The graph ID is stored as the current rule ID, and completeModifyRule
+                    // finds the rule by it.
                     m_currentRuleID = tempGraphID;
                     m_currentRuleType = ruleTemp.RuleType;
                     m_workStatus = eWorkStatus.bModifyRule;
@@ -1705,8 +1699,8 @@ namespace BIMS_SceneControls
         eWorkStatus m_workStatus = eWorkStatus.bFree;
         GSTR_eVACoreRuleType m_currentRuleType = GSTR_eVACoreRuleType.bNULL;//指当前工作状态下的工作规则类型m_workStatus==eWorkStatus.bNewRule||eWorkStatus.bModifyRule
         /// <summary>
-        /// In modify mode this holds the graph ID, which is also used as the list index; -1 means
-        /// no rule is being drawn or edited.
+        /// In modify mode this holds the graph ID, by which the rule is found; -1 means no rule is
+        /// being drawn or edited.
         /// </summary>
         int m_currentRuleID = -1;//指当前工作状态下的工作规则标号
 

@@ -105,6 +105,7 @@ namespace BIMS_SceneControls
             if (0 == m_rate_notifyDisplay)
             {
                 this.set_rect_VideoNotifyDisplay(3, 1);
+                this.Invalidate();
             }
             else
                 this.Invalidate(m_rect_NotifyDisplay);
@@ -449,10 +450,12 @@ namespace BIMS_SceneControls
                             }
                             if (null == viewprev)
                             {
-                                // Reached only when no view key is below the current one. The view
-                                // keyed 64 is then taken as the wrap-around target, and the
-                                // indexer throws if the scene has no view with that key.
-                                viewprev = sceneSV.ViewsDic[64];
+                                // Reached only when no view key is below the current one; wraps to
+                                // the last view enumerated.
+                                foreach (ISceneView view in sceneSV.ViewsDic.Values)
+                                {
+                                    viewprev = view;
+                                }
                             }
 
                             if (null != viewprev)

@@ -66,7 +66,7 @@ namespace BIMS_SceneControls.RuleParamControls
                 System.Windows.Forms.MessageBox.Show("向HARFS规则参数视图导入参数时出错：参数为空", "错误提示");
                 return false;
             }
-            if (_ruleObject.RuleType != GSTR_eVACoreRuleType.rtHARFS)
+            if (_ruleObject.RuleType != GSTR_eVACoreRuleType.bHARFS)
             {
                 System.Windows.Forms.MessageBox.Show("向HARFS规则参数视图导入参数时出错：参数类型不匹配", "错误提示");
                 return false;
@@ -89,7 +89,7 @@ namespace BIMS_SceneControls.RuleParamControls
                 System.Windows.Forms.MessageBox.Show("从HARFS规则参数视图导出参数时出错：参数为空", "错误提示");
                 return false;
             }
-            if (_ruleObject.RuleType != GSTR_eVACoreRuleType.rtHARFS)
+            if (_ruleObject.RuleType != GSTR_eVACoreRuleType.bHARFS)
             {
                 System.Windows.Forms.MessageBox.Show("从HARFS规则参数视图导出参数时出错：参数类型不匹配", "错误提示");
                 return false;

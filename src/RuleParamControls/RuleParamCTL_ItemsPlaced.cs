@@ -67,7 +67,7 @@ namespace BIMS_SceneControls.RuleParamControls
             }
             // The RuleType check comes before the cast, so a model of another type is rejected
             // with a message and never causes an InvalidCastException.
-            if (_ruleObject.RuleType != GSTR_eVACoreRuleType.rtItemsPlaced)
+            if (_ruleObject.RuleType != GSTR_eVACoreRuleType.bItemsPlaced)
             {
                 System.Windows.Forms.MessageBox.Show("向物品摆放规则参数视图导入参数时出错：参数类型不匹配", "错误提示");
                 return false;
@@ -93,7 +93,7 @@ namespace BIMS_SceneControls.RuleParamControls
                 System.Windows.Forms.MessageBox.Show("从物品摆放规则参数视图导出参数时出错：参数为空", "错误提示");
                 return false;
             }
-            if (_ruleObject.RuleType != GSTR_eVACoreRuleType.rtItemsPlaced)
+            if (_ruleObject.RuleType != GSTR_eVACoreRuleType.bItemsPlaced)
             {
                 System.Windows.Forms.MessageBox.Show("从物品摆放规则参数视图导出参数时出错：参数类型不匹配", "错误提示");
                 return false;
