@@ -138,7 +138,7 @@ namespace BIMS_SceneControls
 
                 // Names are split on ';' and indices on ','. Both lists must have the same count,
                 // otherwise no menu is built at all. Each index then selects its name by value, so
-                // "2,0" with names "A;B;C" gives the menu C then A.
+                // "2,0,1" with names "A;B;C" gives the menu C, A, B.
                 if (itemsIndexList.Length != itemsNameList.Length)
                 {
                     Trace.TraceError("SVControlForm_VideoAnalyzeSet_loadItemsInfo_物品名称和物品类型数量不相等");

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Configuration;
+using System.Configuration.Internal;
 using System.Drawing;
 using System.Linq;
 using System.Reflection;
@@ -47,12 +48,33 @@ namespace BIMS_SceneControls.Tests
             t.GetField(name, ALL).SetValue(null, value);
         }
 
-        //改写appSettings（空值即缺省）
+        //改写appSettings（空值即缺省）：以AppSettingsOverride代替配置系统
         public static void SetAppSetting(string key, string value)
         {
-            NameValueCollection s = ConfigurationManager.AppSettings;
-            typeof(NameObjectCollectionBase).GetProperty("IsReadOnly", ALL).SetValue(s, false);
-            s.Set(key, value);
+            FieldInfo f = typeof(ConfigurationManager).GetField("configSystem", ALL) ?? typeof(ConfigurationManager).GetField("s_configSystem", ALL);
+            AppSettingsOverride over = f.GetValue(null) as AppSettingsOverride;
+            if (over == null)
+            {
+                over = new AppSettingsOverride((IInternalConfigSystem)f.GetValue(null));
+                f.SetValue(null, over);
+            }
+            over.Settings[key] = value;
+        }
+
+        class AppSettingsOverride : IInternalConfigSystem
+        {
+            readonly IInternalConfigSystem m_inner;
+            public readonly NameValueCollection Settings;
+
+            public AppSettingsOverride(IInternalConfigSystem inner)
+            {
+                m_inner = inner;
+                Settings = new NameValueCollection(ConfigurationManager.AppSettings);
+            }
+
+            public object GetSection(string name) { return name == "appSettings" ? Settings : m_inner.GetSection(name); }
+            public void RefreshConfig(string name) { m_inner.RefreshConfig(name); }
+            public bool SupportsUserConfig { get { return m_inner.SupportsUserConfig; } }
         }
 
         public static byte[] I420(int w, int h, byte y, byte u, byte v)
