@@ -1,5 +1,4 @@
 using System;
-using System.Drawing;
 using System.Windows.Forms;
 
 namespace BIMS_GlobalHelper.GHelper_WinBase
@@ -14,7 +13,8 @@ namespace BIMS_GlobalHelper.GHelper_WinBase
         {
         }
 
-        //_newParent为IntPtr.Zero时，控件成为桌面上的顶层窗口；否则放回该父窗口
+        //_newParent为IntPtr.Zero时，控件成为桌面上的顶层窗口（占满所在屏幕的工作区，
+        //因为布局容器会改写控件自身的位置与大小）；否则放回该父窗口
         public static void SetParent(IntPtr _child, IntPtr _newParent)
         {
             Control child = Control.FromHandle(_child);
@@ -29,9 +29,9 @@ namespace BIMS_GlobalHelper.GHelper_WinBase
                 host.FormBorderStyle = FormBorderStyle.None;
                 host.StartPosition = FormStartPosition.Manual;
                 host.ShowInTaskbar = false;
-                host.Bounds = new Rectangle(child.Location, child.Size);
+                host.Bounds = Screen.FromControl(child).WorkingArea;
                 host.Controls.Add(child);
-                child.SizeChanged += onChildSizeChanged;
+                child.Bounds = host.ClientRectangle;
                 host.Show();
             }
             else
@@ -41,22 +41,11 @@ namespace BIMS_GlobalHelper.GHelper_WinBase
                 {
                     return;
                 }
-                child.SizeChanged -= onChildSizeChanged;
                 parent.Controls.Add(child);
             }
             if (null != oldHost)
             {
                 oldHost.Dispose();
-            }
-        }
-
-        //顶层窗口随控件大小变化
-        private static void onChildSizeChanged(object sender, EventArgs e)
-        {
-            Control child = (Control)sender;
-            if (child.Parent is CTopLevelHost)
-            {
-                child.Parent.ClientSize = new Size(child.Right, child.Bottom);
             }
         }
     }
