@@ -502,6 +502,8 @@ namespace BIMS_SceneControls
 
         private void clearYUVDraw()
         {
+            // Frames arrive on another thread: freeing waits for a paint that uses the buffers.
+            lock (m_lock_obj)
             if (m_bYuvDrawInit)
             {
                 // The flag is cleared first, so a later paint re-creates every buffer instead of
@@ -524,12 +526,13 @@ namespace BIMS_SceneControls
             }
         }
 
-        //yuv缓存区贴图_非线程安全
+        //yuv缓存区贴图（与clearYUVDraw互斥）
         protected virtual void drawYuvFrame(Graphics _gh)
         {
             float rate = m_rect_VideoDisplay.Width * 1.0f / (352 * (m_rate_videoDisplayRect * 1.0f / (m_rate_videoDisplayRect + m_rate_notifyDisplay)));
             float scale_h = (this.Height * 1.0f / 288);
             float scale = 0.67f * rate + 0.33f * scale_h;
+            lock (m_lock_obj)
             using (Font fnt = new Font("Courier New", 16 * scale, FontStyle.Regular))
             {
                 using (StringFormat sf = new StringFormat())

@@ -149,6 +149,13 @@ namespace BIMS_SceneControls.Tests
                 Color c = TestHelper.Paint(ctl).GetPixel(176, 144);
                 Assert.True(c.B > 230 && c.R < 30);
 
+                //帧尺寸在另一线程中改变时绘图
+                bool done = false;
+                Thread feeder = new Thread(() => { for (int i = 0; !done; i++) ctl.DealVideoStreamData(i % 2 == 0 ? RED : BLUE, i % 2 == 0 ? RED.Length : BLUE.Length, i % 2 == 0 ? 6 : 8, 4, 0); });
+                feeder.Start();
+                try { for (int i = 0; i < 200; i++) TestHelper.Paint(ctl).Dispose(); }
+                finally { done = true; feeder.Join(); }
+
                 ctl.SetVideoStreamWH(32, 18);
                 ctl.DealVideoStreamData(RED, RED.Length, 6, 4, 0);
                 Assert.Equal(32, ((CIYUVCache)TestHelper.Field(ctl, "m_cache_yuv")).YuvWidth);
