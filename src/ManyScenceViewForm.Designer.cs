@@ -6,6 +6,11 @@ namespace BIMS_SceneControls
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                //关闭窗口时注销各方格的视角控制
+                for (int i = 1; i <= 4; i++) StopViewScan(i);
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();

@@ -52,6 +52,12 @@ namespace BIMS_SceneControls.Tests
 
                 form.StartViewScan(2);
                 Assert.Equal(2, ctl2.ViewID);
+
+                //关闭窗口即注销各方格
+                form.Dispose();
+                views[1].InputVideoStream(RED, RED.Length, 6, 4, 0);
+                Assert.False(isFed(ctl1));
+                Assert.False(ManyScenceViewForm.ctl_id_Dic.ContainsKey(ctl2));
             }
         }
 
