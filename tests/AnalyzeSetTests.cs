@@ -284,7 +284,7 @@ namespace BIMS_SceneControls.Tests
         public void ItemsRule_RefusesMissingOrDuplicateEmployee_ButNotItsOwn()
         {
             SceneView view = TestHelper.NewScene(2, GSTR_eVACoreRuleType.bItemsPlaced, 1)[0];
-            GSTR_VACoreRuleItemsPlaced old = (GSTR_VACoreRuleItemsPlaced)rule(GSTR_eVACoreRuleType.bItemsPlaced, 0, 0.1f);
+            GSTR_VACoreRuleItemsPlaced old = (GSTR_VACoreRuleItemsPlaced)rule(GSTR_eVACoreRuleType.bItemsPlaced, 1, 0.1f);
             old.EmployeeId = "E01";
             view.SetVACoreRule(new List<GSTR_VACoreRuleModel> { old });
             using (ModalAnswer answer = new ModalAnswer())
