@@ -192,7 +192,7 @@ namespace BIMS_SceneControls
                 if (ItemsTypeIds.Count > 0)
                 {
                     string labelText = "将" + ItemsTypeInfo[ItemsTypeIds[ItemsTypeIds.Count - 1]] + "替换成{0}";
-                    ItemsTypeIds.Remove(ItemsTypeIds[ItemsTypeIds.Count - 1]);
+                    ItemsTypeIds.RemoveAt(ItemsTypeIds.Count - 1);
                     MessageBox.Show(string.Format(labelText, ItemsTypeInfo[(int)currentItem.Tag]));
                 }
             }
@@ -957,9 +957,6 @@ namespace BIMS_SceneControls
                 {
                     return;
                 }
-                // The flag is cleared as soon as the user agrees, even if the refresh later fails
-                // or is cancelled.
-                m_bNeedSubmitRuleList = false;
             }
 
             //3.设置目标并安装目标规则到临时缓存中
@@ -983,6 +980,8 @@ namespace BIMS_SceneControls
             }
             
             updateTempRuleList(tempRuleList);
+            // The flag is cleared only once the refresh has replaced the cache.
+            m_bNeedSubmitRuleList = false;
 
             //释放对象
             tempRuleList.Clear();
@@ -1026,16 +1025,16 @@ namespace BIMS_SceneControls
         {
             lock (mLockObject)
             {
-                // The item choices and first-draw flag are reset before the state check, so they
-                // are cleared even when the click is refused.
-                ItemsTypeIds.Clear();//用于物品多边形的第一个绘制顶点，将其他不作用的顶点覆盖到第一个顶点
-                NewRuleFirstDrawFlag = 0;                
                 //工作状态判断===========
                 if (eWorkStatus.bFree != m_workStatus)
                 {
                     MessageBox.Show("无效操作[提示：m_workStatus != eWorkStatus.bFree]", "错误提示");
                     return;
                 }
+                // The item choices and first-draw flag are reset after the state check, so a
+                // refused click leaves the rule being drawn as it was.
+                ItemsTypeIds.Clear();//用于物品多边形的第一个绘制顶点，将其他不作用的顶点覆盖到第一个顶点
+                NewRuleFirstDrawFlag = 0;                
 
                 //2.检测规则数量是否已达最大值
                 int freeRuleNo = m_CTL_RuleGraphsDraw.GGraphManager.GetFreeGGraphID();

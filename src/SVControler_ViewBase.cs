@@ -632,9 +632,10 @@ namespace BIMS_SceneControls
             {
                 m_strMessageBuff = null;
                 Invalidate(m_rect_VideoDisplay);
+                // Disarms the timer so it fires once per message; DealRealTimeMessage re-arms it
+                // after setting a new message, so the disarm stays with the clear under the lock.
+                this.m_messageDisplayTimer.Change(-1, -1);
             }
-            // Disarms the timer so it fires once per message; DealRealTimeMessage re-arms it.
-            this.m_messageDisplayTimer.Change(-1, -1);
         }
 
         //消息显示函数
@@ -1066,6 +1067,7 @@ namespace BIMS_SceneControls
 
         protected override void OnKeyDown(KeyEventArgs e)
         {
+            base.OnKeyDown(e);
             // When shortcuts are disabled, keys are dropped here and subclasses never see them.
             if (!m_enabled_ShortcutKey) return;
             switch (e.KeyData)
