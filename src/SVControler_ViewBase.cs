@@ -626,12 +626,13 @@ namespace BIMS_SceneControls
         //定时关闭消息显示
         private void onMessageDisplayTimerCallback(object state)
         {
-            // This runs on a thread-pool thread. Only Invalidate is called from it, and the
-            // message is cleared under the lock so it does not race with drawMessage.
+            // This runs on a thread-pool thread. The message is cleared under the lock so it does
+            // not race with drawMessage, and the repaint is handed to the UI thread, since an
+            // Invalidate from here races with a paint in progress.
             lock (m_lock_obj)
             {
                 m_strMessageBuff = null;
-                Invalidate(m_rect_VideoDisplay);
+                if (IsHandleCreated) BeginInvoke(new MethodInvoker(delegate { Invalidate(m_rect_VideoDisplay); }));
                 // Disarms the timer so it fires once per message; DealRealTimeMessage re-arms it
                 // after setting a new message, so the disarm stays with the clear under the lock.
                 this.m_messageDisplayTimer.Change(-1, -1);
