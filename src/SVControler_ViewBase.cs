@@ -635,7 +635,7 @@ namespace BIMS_SceneControls
                 if (IsHandleCreated) BeginInvoke(new MethodInvoker(delegate { Invalidate(m_rect_VideoDisplay); }));
                 // Disarms the timer so it fires once per message; DealRealTimeMessage re-arms it
                 // after setting a new message, so the disarm stays with the clear under the lock.
-                this.m_messageDisplayTimer.Change(-1, -1);
+                this.m_messageDisplayTimer.Change(Timeout.Infinite, Timeout.Infinite);
             }
         }
 
