@@ -77,7 +77,7 @@ namespace BIMS_SceneControls
 
         #endregion
 
-        #region General Data Members
+        #region Constructors
 
         public SVControler_ViewHARFS()
             : base()
@@ -197,7 +197,7 @@ namespace BIMS_SceneControls
 
         #endregion
 
-        #region Implications and Events
+        #region Implementation and Events
         // 工号
         private string m_strEM_workID = string.Empty;
         private string m_strEM_name = string.Empty;
@@ -301,9 +301,6 @@ namespace BIMS_SceneControls
                     format.Alignment = StringAlignment.Near;
                     format.LineAlignment = StringAlignment.Center;
 
-                    //绘制内容
-                    string str = string.Empty;
-
                     if (m_btAssessState == 0)
                     {
                         // The speech text is cleared as a side effect of painting while the state
@@ -314,7 +311,8 @@ namespace BIMS_SceneControls
 
                     // An empty work ID or name is shown as "---". A state of 1 reads as "考核"; any
                     // other value reads as "等待".
-                    str = string.Format(baseNotifyContext,
+                    //绘制内容
+                    string str = string.Format(baseNotifyContext,
                            string.IsNullOrEmpty(m_strEM_workID) ? "---" : m_strEM_workID,
                            string.IsNullOrEmpty(m_strEM_name) ? "---" : m_strEM_name,
                            m_iAssessCount, (m_btAssessState == 1 ? "考核" : "等待"), (hasSmile ? GetShowSmileScore().ToString() : "0"), (hasHandup ? m_iADDItem1 : 0), (hasTurnBody ? m_iADDItem2 : 0), (hasByeCar ? m_iADDItem3 : 0), (hasNod ? m_iADDItem4 : 0), (hasASR ? m_asrStr : ""));
@@ -366,26 +364,20 @@ namespace BIMS_SceneControls
                     case Keys.E:
                         if (null != m_proc_setAssessmentStatus)
                         {
-                            bool flag = false;
                             // A false return from the callback reports failure. On success,
                             // missing rule graphs or a missing employee ID are still reported as
                             // messages, but the status has already been set.
                             if (!m_proc_setAssessmentStatus(1))
                             {
-                                flag = true;
                                 DealRealTimeMessage("设置考核状态失败：回调函数返回false");
                             }
-
-                            if(!flag){
-                                if (0 == m_ruleGraphs_displayer.GGraphNum)
-                                {
-                                    DealRealTimeMessage("设置考核状态失败：未设置规则框");
-                                }
-                                else 
-                                    if(string.IsNullOrWhiteSpace(m_strEM_workID))
-                                    {
-                                        DealRealTimeMessage("设置考核状态失败：未设置员工信息");
-                                    }
+                            else if (0 == m_ruleGraphs_displayer.GGraphNum)
+                            {
+                                DealRealTimeMessage("设置考核状态失败：未设置规则框");
+                            }
+                            else if (string.IsNullOrWhiteSpace(m_strEM_workID))
+                            {
+                                DealRealTimeMessage("设置考核状态失败：未设置员工信息");
                             }
                         }
                         else
