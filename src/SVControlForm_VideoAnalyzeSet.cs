@@ -316,10 +316,10 @@ namespace BIMS_SceneControls
                     {
                         // A placeholder rule with empty employee fields is used, so the panel
                         // shows blank values instead of the last rule's.
-                        _rule = new GSTR_VACoreRuleItemsPlaced();
-                        GSTR_VACoreRuleItemsPlaced itemsPlaced = (GSTR_VACoreRuleItemsPlaced)_rule;
+                        GSTR_VACoreRuleItemsPlaced itemsPlaced = new GSTR_VACoreRuleItemsPlaced();
                         itemsPlaced.EmployeeId = "";
                         itemsPlaced.EmployeeName = "";
+                        _rule = itemsPlaced;
                     }
                     m_ruleParamCTL_ItemsPlaced.Visible = true;
                     m_ruleParamCTL_ItemsPlaced.SetRuleParamEditEnable(_bEnable);

@@ -21,9 +21,8 @@ namespace BIMS_SceneControls.RuleParamControls
             // sets, so an empty box is exported as 40.
             get 
             {
-                string _s = this.txBox_smileParam.Text;
-                int _i = 0;
-                if (Int32.TryParse(_s, out _i))
+                int _i;
+                if (Int32.TryParse(this.txBox_smileParam.Text, out _i))
                 {
                     return _i;
                 }
